@@ -76,7 +76,7 @@ public static class Escenas
         Texto("TextGameOver", "game over").gameObject.SetActive(false);
         Interruptor("PanelGuardaArma");
         Interruptor("PanelRojo");
-        Pistoleros<TAsesino>(2.5f, i => i == 2 || i == 4);
+        Pistoleros<TAsesino>(2.5f, true);
         Enlazar(controlador.AddComponent<TControlador>());
         Mirilla<TMirilla>(-9f);
         Rigidbody2D nube = Objeto("Cielo", null, 0, 4).AddComponent<Rigidbody2D>();
@@ -98,7 +98,7 @@ public static class Escenas
         Texto("TextScore", "0000000");
         Texto("TextWins", "0\n3");
         Texto("TextGameOver", "game over").gameObject.SetActive(false);
-        Pistoleros<Asesinos_3>(1.5f, i => true);
+        Pistoleros<Asesinos_3>(1.5f, false);
         Enlazar(controlador.AddComponent<Controlador_3>());
         Texto("BalasText", "++++++++++");
         Texto("BalasTextTexto", "balas");
@@ -106,33 +106,35 @@ public static class Escenas
         Sonido(mirilla, "sonidoRecarga");
     }
 
-    /// <summary>Five prefabs kept under an inactive holder; those that fall get a dynamic body to
-    /// which the death animation gives gravity, the others a hat.</summary>
-    private static void Pistoleros<T>(float radio, Func<int, bool> caen) where T : MonoBehaviour
+    /// <summary>Five prefabs kept under an inactive holder. Those that fall (every assassin, two of the
+    /// gunmen) get a dynamic body to which the death animation gives gravity, the others a kinematic
+    /// one; each gunman has a hat, launched diagonally off those that fall.</summary>
+    private static void Pistoleros<T>(float radio, bool duelo) where T : MonoBehaviour
     {
         GameObject prefabs = Objeto("Prefabs");
         prefabs.SetActive(false);
         Objeto("Disparo", prefabs);
         for (int i = 0; i < 5; i++)
         {
+            bool cae = !duelo || i == 2 || i == 4;
             GameObject asesino = Objeto("Asesinos" + i, prefabs);
             asesino.AddComponent<Animator>();
             Sonido(asesino, "sonidoDisparo");
             Rigidbody2D cuerpo = asesino.AddComponent<Rigidbody2D>();
-            cuerpo.bodyType = caen(i) ? RigidbodyType2D.Dynamic : RigidbodyType2D.Kinematic;
+            cuerpo.bodyType = cae ? RigidbodyType2D.Dynamic : RigidbodyType2D.Kinematic;
             cuerpo.gravityScale = 0;
             asesino.AddComponent<CircleCollider2D>().radius = radio;
             asesino.AddComponent<AnimacionMuerte>();
             T script = asesino.AddComponent<T>();
             Enlazar(script);
             typeof(T).GetField("Pistola").SetValue(script, Objeto("Pistola", asesino, 0.5f, 0).transform);
-            typeof(T).GetField("CaeAlPiso")?.SetValue(script, caen(i));
-            if (!caen(i))
+            typeof(T).GetField("CaeAlPiso")?.SetValue(script, cae);
+            if (duelo)
             {
                 GameObject sombrero = Objeto("Sombrero", asesino, 0, 1.6f);
                 sombrero.SetActive(false);
                 sombrero.AddComponent<Rigidbody2D>();
-                sombrero.AddComponent<Sombrero>().Diagonal = i == 1;
+                sombrero.AddComponent<Sombrero>().Diagonal = cae;
             }
         }
     }

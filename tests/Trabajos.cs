@@ -229,6 +229,7 @@ public class Trabajos
         Hasta(() => sombrero.GetComponent<Rigidbody2D>().bodyType == RigidbodyType2D.Kinematic);
         float altura = sombrero.localPosition.y;
         Host.Run(0.5f);
-        Assert.True(altura <= 1.4f && sombrero.localPosition.y == altura);
+        Assert.InRange(altura, 1.25f, 1.4f);
+        Assert.Equal(altura, sombrero.localPosition.y);
     }
 }

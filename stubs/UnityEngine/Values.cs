@@ -35,8 +35,6 @@ namespace UnityEngine
             float distance = toTarget.magnitude;
             return distance <= maxDistanceDelta || distance == 0 ? target : current + toTarget * (maxDistanceDelta / distance);
         }
-
-        public override string ToString() => $"{x:0.00},{y:0.00}";
     }
 
     public struct Vector3

@@ -68,8 +68,7 @@ namespace UnityEngine
     public enum RigidbodyType2D
     {
         Dynamic,
-        Kinematic,
-        Static
+        Kinematic
     }
 
     public enum ForceMode2D

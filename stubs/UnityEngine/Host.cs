@@ -282,10 +282,7 @@ namespace UnityEngine
                 {
                     body.velocity += new Vector2(0, -9.81f) * (body.gravityScale * Time.deltaTime);
                 }
-                if (body.bodyType != RigidbodyType2D.Static)
-                {
-                    body.transform.position += (Vector3)(body.velocity * Time.deltaTime);
-                }
+                body.transform.position += (Vector3)(body.velocity * Time.deltaTime);
             }
             List<CircleCollider2D> colliders = Live().OfType<CircleCollider2D>().Where(c => c.enabled).ToList();
             var now = new List<(Collider2D, Collider2D)>();

@@ -156,6 +156,7 @@ public class Asesinos_2 : MonoBehaviour
                 if (Input.GetKeyDown(KeyCode.Space) || Input.GetMouseButtonDown(0))
                 {
                     Controlador_2.instancia.Falta = true;
+                    SinFalta = false;
                     Controlador_2.instancia.SePuedeDisparar = false;
                     Esperando = true;
                     anim.SetBool("Esperar", true);
@@ -181,6 +182,7 @@ public class Asesinos_2 : MonoBehaviour
             if (!Controlador_2.instancia.Falta && Controlador_2.instancia.SePuedeDisparar && Vivo && Controlador_2.instancia.MirillaEnPantalla)
             {
                 Controlador_2.instancia.Falta = true;
+                SinFalta = false;
                 Controlador_2.instancia.SePuedeDisparar = false;
                 Esperando = true;
                 anim.SetBool("Esperar", true);

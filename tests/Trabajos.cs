@@ -1,4 +1,5 @@
 // One test a job of ../shared/PLAN.md, played through the example's scenes.
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
@@ -114,16 +115,31 @@ public class Trabajos
         Hasta("2 / 2");
     }
 
-    [Fact]
-    public void Modo2UnaFaltaEchaALosDosYSinVidasGameOver()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void Modo2UnaFaltaEchaALosDosYSinVidasGameOver(bool conTeclado)
     {
         Cargar("main_2");
         Controlador_2.instancia.L = 1;
         Hasta("1 / 1");
-        Apuntar(0, 1, 10);
+        Host.Run(3.2f);
+        Asesinos_2[] asesinos = Host.Objects.Select(o => o.GetComponent<Asesinos_2>()).Where(a => a != null).ToArray();
+        float[] escalas = asesinos.Select(a => a.transform.localScale.x).ToArray();
+        if (conTeclado)
+        {
+            Host.Press(KeyCode.Space);
+            Host.Frame();
+        }
+        else
+        {
+            Apuntar(0, 1, 10);
+        }
         Assert.NotNull(Objeto("GloboFaltaDerecha"));
         Assert.NotNull(Objeto("GloboFaltaIzquierda"));
         Assert.Equal("1\n0", Texto("TextWins").text);
+        Host.Run(3.1f);
+        Assert.Equal(escalas.Select(x => -x), asesinos.Select(a => a.transform.localScale.x));
         Hasta(() => Objeto("TextGameOver") != null);
         Hasta(() => Host.Scene == "introduccion_win");
     }

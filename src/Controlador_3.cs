@@ -76,16 +76,16 @@ public class Controlador_3 : MonoBehaviour
     IEnumerator NuevaOla()
     {
         yield return new WaitForSeconds(0.1f);
-        float T = 0f;
+        float Pausa = 0f;
         // Polls every frame; a new wave starts only when AsesinosActivos is back at zero.
         while (Vivo == true)
         {
             yield return null;
             if (AsesinosActivos == 0)
             {
-                // T is 0 on the first wave; after that, the last line of every loop pass sets it
+                // Pausa is 0 on the first wave; after that, the last line of every loop pass sets it
                 // to a fresh pause of 1 to 2 seconds.
-                yield return new WaitForSeconds(T);
+                yield return new WaitForSeconds(Pausa);
                 AsesinosActivos++;
                 W++;
                 CantidadAsesinos++;
@@ -111,8 +111,8 @@ public class Controlador_3 : MonoBehaviour
                 // the player died in the meantime.
                 if (CantidadAsesinos > 1)
                 {
-                    T = Random.Range(0f, 2f);
-                    yield return new WaitForSeconds(T);
+                    Pausa = Random.Range(0f, 2f);
+                    yield return new WaitForSeconds(Pausa);
                     if (Vivo == true)
                     {
                         AsesinosActivos++;
@@ -121,21 +121,21 @@ public class Controlador_3 : MonoBehaviour
                         //Sonido Aparecen
                         miAudio.clip = sonidoAparece;
                         miAudio.Play();
-                        int x = Random.Range(0, 5);
+                        int No2 = Random.Range(0, 5);
                         // Rerolls until both the prefab and the point differ from the first
                         // assassin's, so the two never share a window.
-                        while (x == No)
+                        while (No2 == No)
                         {
-                            x = Random.Range(0, 5);
+                            No2 = Random.Range(0, 5);
                         }
-                        int y = Random.Range(0, 5);
-                        while (y == Punto)
+                        int Punto2 = Random.Range(0, 5);
+                        while (Punto2 == Punto)
                         {
-                            y = Random.Range(0, 5);
+                            Punto2 = Random.Range(0, 5);
                         }
-                        UltimaPos = y;
-                        Instantiate(Asesinos[x], puntosSalida[y], Quaternion.identity);
-                        AbrirVentana(y);
+                        UltimaPos = Punto2;
+                        Instantiate(Asesinos[No2], puntosSalida[Punto2], Quaternion.identity);
+                        AbrirVentana(Punto2);
                         ActualizarVidasMuertos();
                     }
                 }
@@ -145,7 +145,7 @@ public class Controlador_3 : MonoBehaviour
                     TiempoAsesinoDispara -= 0.1f;
                 }
             }
-            T = Random.Range(1f, 2f);
+            Pausa = Random.Range(1f, 2f);
         }
     }
 
@@ -167,8 +167,8 @@ public class Controlador_3 : MonoBehaviour
         Puntos += Cantidad;
         // Left pads the score to seven digits: 150 gives "0000000150", and Substring(10 - 7)
         // leaves "0000150".
-        string S = "0000000" + Puntos;
-        TextScore.text = S.Substring(S.Length - 7);
+        string Hueco = "0000000" + Puntos;
+        TextScore.text = Hueco.Substring(Hueco.Length - 7);
     }
     public void ActualizarVidasMuertos()
     {

@@ -125,9 +125,9 @@ public class Mirilla_3 : MonoBehaviour
 
     private void ActualizarBalas()
     {
-        string m = "+++++++++++++++";//son 15 de longitud
+        string Cruces = "+++++++++++++++";//son 15 de longitud
         // Substring length equals Balas, so this 15-character string allows up to 15 shots, and a
         // full clip of 10 shows ten plus signs.
-        BalasText.text = m.Substring(0, Balas);
+        BalasText.text = Cruces.Substring(0, Balas);
     }
 }

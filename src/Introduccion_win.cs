@@ -38,7 +38,7 @@ public class Introduccion_win : MonoBehaviour {
         // Clears the current selection before setting the default button.
         EventSystem.current.SetSelectedGameObject(null);
         //Rescatar el boton inicial desde la jerarquia de este objeto
-        GameObject BotonInicial = transform.GetChild(1).transform.GetChild(0).gameObject;
+        GameObject BotonInicial = transform.GetChild(1).GetChild(0).gameObject;
         // Depends on the hierarchy: the default button must be the first child of this object's
         // second child.
         EventSystem.current.SetSelectedGameObject(BotonInicial);

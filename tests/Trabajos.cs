@@ -1,4 +1,4 @@
-// One test a job of ../shared/PLAN.md, played through the example's scenes.
+// One test a job of the game, played through the example's scenes.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
